@@ -129,7 +129,7 @@ public class ads_calling : MonoBehaviour {
 		{
 				this.gameObject.SendMessage (formation_1[debig_rotae_ad]);
 				debig_rotae_ad++;
-				if (debig_rotae_ad > 3)
+				if (debig_rotae_ad >= formation_1.Length)
 						debig_rotae_ad = 0;
 
 		}
