@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -61,13 +60,12 @@ public class game_tests
         return lines;
     }
 
-    // Answers every request, direct or through the proxy that points the fixed hosts here, with body;
-    // a null body is a 404.
+    // Answers every request, direct or as the proxy of the fixed hosts, with body, or 404 for null.
     static int serve(string body)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        Task.Run(() =>
+        new Thread(() =>
         {
             while (true)
             {
@@ -81,7 +79,7 @@ public class game_tests
                         + "\r\nConnection: close\r\n\r\n" + body));
                 }
             }
-        });
+        }) { IsBackground = true }.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
         return port;
@@ -201,9 +199,13 @@ public class game_tests
     // 3. Touch look
 
     [Fact]
-    public void left_half_drag_turns_the_camera_by_the_field_of_view()
+    public void left_half_drag_turns_the_camera_and_starts_the_zoom_tutorial_once()
     {
         MouseLook look = starter.player.GetComponent<MouseLook>();
+        GameObject tutorial = new GameObject();
+        tutorial.tag = "tutorial";
+        tutorial.AddComponent<receiver>();
+        PlayerPrefs.SetInt("tut", 1);
         play();
         starter.start_the_game();
         drag(TouchPhase.Began, 100f, 0f, 0f);
@@ -217,6 +219,7 @@ public class game_tests
         drag(TouchPhase.Ended, 100f, 0f, 0f);
         drag(TouchPhase.Moved, 100f, 50f, 0f);
         Assert.InRange(look.rotationXtemp, 4.99f, 5.01f);
+        Assert.Equal(new List<string> { "Zoom_tut" }, receiver.got);
     }
 
     [Fact]
@@ -240,21 +243,6 @@ public class game_tests
         Assert.Equal(Quaternion.identity, starter.player.transform.localRotation);
     }
 
-    [Fact]
-    public void first_drag_in_the_zoom_tutorial_tells_the_tutorial_once()
-    {
-        GameObject tutorial = new GameObject();
-        tutorial.tag = "tutorial";
-        tutorial.AddComponent<receiver>();
-        PlayerPrefs.SetInt("tut", 1);
-        play();
-        starter.start_the_game();
-        drag(TouchPhase.Began, 100f, 0f, 0f);
-        drag(TouchPhase.Moved, 100f, 5f, 0f);
-        drag(TouchPhase.Moved, 100f, 5f, 0f);
-        Assert.Equal(new List<string> { "Zoom_tut" }, receiver.got);
-    }
-
     // 4. Interstitial ad rotation
 
     [Fact]
@@ -266,13 +254,13 @@ public class game_tests
         for (int i = 0; i < 5; i++)
             ads.rotate_ads();
         ads.rotate_ads();
-        Assert.Equal(new List<string> { "Facebook: interstitial", "Unity Ads: interstitial", "Facebook: fill ad",
-            "Chartboost: interstitial", "Chartboost: home ad", "Unity Ads: interstitial" }, take_log());
+        List<string> formation = new List<string> { "Facebook: interstitial", "Unity Ads: interstitial", "Facebook: fill ad",
+            "Chartboost: interstitial", "Chartboost: home ad" };
+        Assert.Equal(new List<string>(formation) { formation[1] }, take_log());
 
         for (int i = 0; i < 6; i++)
             ads.debug_rotate_ad();
-        Assert.Equal(new List<string> { "Facebook: interstitial", "Unity Ads: interstitial", "Facebook: fill ad",
-            "Chartboost: interstitial", "Chartboost: home ad", "Facebook: interstitial" }, take_log());
+        Assert.Equal(new List<string>(formation) { formation[0] }, take_log());
     }
 
     [Fact]
@@ -328,28 +316,20 @@ public class game_tests
 
     // 6. Store links
 
-    [Fact]
-    public void links_point_at_the_android_store()
+    [Theory]
+    [InlineData(RuntimePlatform.Android, links.game_for.android, "https://play.google.com/store/apps/details?id=com.examplestudio.shooter",
+        "https://play.google.com/store/apps/developer?id=Example+Studio")]
+    [InlineData(RuntimePlatform.Android, links.game_for.amazon, "amzn://apps/android?p=com.examplestudio.gunner",
+        "amzn://apps/android?p=com.examplestudio.gunner&showAll=1")]
+    [InlineData(RuntimePlatform.IPhonePlayer, links.game_for.android, "itms-apps://itunes.apple.com/app/idIOS_APP_ID",
+        "itms-apps://itunes.apple.com/app/idIOS_APP_ID")]
+    public void links_point_at_the_store_of_the_platform(RuntimePlatform platform, links.game_for store, string rate_us, string more_games)
     {
+        Application.platform = platform;
+        ((links)Object.FindObjectOfType(typeof(links))).plate_form = store;
         play();
-        Assert.Equal("https://play.google.com/store/apps/details?id=com.examplestudio.shooter", links.rate_us_link);
-        Assert.Equal("https://play.google.com/store/apps/developer?id=Example+Studio", links.more_games_link);
-    }
-
-    [Fact]
-    public void links_point_at_the_amazon_store_and_on_the_iphone_at_itms_apps()
-    {
-        ((links)Object.FindObjectOfType(typeof(links))).plate_form = links.game_for.amazon;
-        play();
-        Assert.Equal("amzn://apps/android?p=com.examplestudio.gunner", links.rate_us_link);
-        Assert.Equal("amzn://apps/android?p=com.examplestudio.gunner&showAll=1", links.more_games_link);
-
-        Host.reset();
-        Application.platform = RuntimePlatform.IPhonePlayer;
-        example.build_scene();
-        play();
-        Assert.Equal("itms-apps://itunes.apple.com/app/idIOS_APP_ID", links.rate_us_link);
-        Assert.Equal("itms-apps://itunes.apple.com/app/idIOS_APP_ID", links.more_games_link1);
+        Assert.Equal(rate_us, links.rate_us_link);
+        Assert.Equal(more_games, links.more_games_link);
     }
 
     // 7. Remote more-games link
@@ -386,8 +366,7 @@ public class game_tests
     [Fact]
     public void super_mode_code_unlocks_the_developer_release()
     {
-        int port = serve("letmein");
-        super.serverUrl = "http://127.0.0.1:" + port + "/prouser.html";
+        super.serverUrl = "http://127.0.0.1:" + serve("letmein") + "/prouser.html";
         PlayerPrefs.SetString("which_country", "Pakistan");
         play();
         for (int i = 0; i < 5; i++)
@@ -406,14 +385,15 @@ public class game_tests
     }
 
     [Fact]
-    public void super_mode_needs_pakistan_enough_clicks_and_the_right_code()
+    public void super_mode_hides_outside_pakistan()
     {
         play();
         Assert.False(super.gameObject.activeSelf);
+    }
 
-        Host.reset();
-        example.build_scene();
-        super = (supermode)Object.FindObjectOfType(typeof(supermode));
+    [Fact]
+    public void super_mode_needs_enough_clicks_and_a_served_code_typed_right()
+    {
         PlayerPrefs.SetString("which_country", "Pakistan");
         serve(null);
         play();
@@ -425,8 +405,7 @@ public class game_tests
         super.submit();
         Assert.False(read_date.dev_release);
 
-        int port = serve("letmein");
-        super.serverUrl = "http://127.0.0.1:" + port + "/prouser.html";
+        super.serverUrl = "http://127.0.0.1:" + serve("letmein") + "/prouser.html";
         super.clicked();
         wait_for_requests();
         super.input_string_holder.text = "letme";
