@@ -94,6 +94,13 @@ public class game_tests
         }
     }
 
+    static void tagged_receiver(string tag)
+    {
+        GameObject go = new GameObject();
+        go.tag = tag;
+        go.AddComponent<receiver>();
+    }
+
     static void drag(TouchPhase phase, float x, float dx, float dy, int finger = 1)
     {
         Input.touches = new Touch[] { new Touch { fingerId = finger, phase = phase, position = new Vector2(x, 300f), deltaPosition = new Vector2(dx, dy) } };
@@ -156,12 +163,8 @@ public class game_tests
     [Fact]
     public void start_button_starts_play_once_and_hides_the_banner_each_time()
     {
-        GameObject tut_manager = new GameObject();
-        tut_manager.tag = "tut_manager";
-        tut_manager.AddComponent<receiver>();
-        GameObject sound = new GameObject();
-        sound.tag = "interactive_sound";
-        sound.AddComponent<receiver>();
+        tagged_receiver("tut_manager");
+        tagged_receiver("interactive_sound");
         Camera.main.gameObject.AddComponent<receiver>();
         play();
         take_log();
@@ -202,9 +205,7 @@ public class game_tests
     public void left_half_drag_turns_the_camera_and_starts_the_zoom_tutorial_once()
     {
         MouseLook look = starter.player.GetComponent<MouseLook>();
-        GameObject tutorial = new GameObject();
-        tutorial.tag = "tutorial";
-        tutorial.AddComponent<receiver>();
+        tagged_receiver("tutorial");
         PlayerPrefs.SetInt("tut", 1);
         play();
         starter.start_the_game();
