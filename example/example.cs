@@ -86,12 +86,10 @@ public static class example
 
         Input.touches = new Touch[] { new Touch { fingerId = 1, phase = TouchPhase.Began, position = new Vector2(200f, 300f) } };
         Host.frame(1f / 60f);
+        Input.touches[0].phase = TouchPhase.Moved;
+        Input.touches[0].deltaPosition = new Vector2(8f, 2f);
         for (int i = 0; i < 30; i++)
-        {
-            Input.touches[0].phase = TouchPhase.Moved;
-            Input.touches[0].deltaPosition = new Vector2(8f, 2f);
             Host.frame(1f / 60f);
-        }
         Input.touches = new Touch[0];
         for (int i = 0; i < 300 && Host.coroutines > 0; i++)
         {
