@@ -55,10 +55,9 @@ public class ads_calling : MonoBehaviour {
 			if (ads_removed || PlayerPrefs.GetInt("ads_removed")==1)
 				return;
 			ad_counter++;
-			if (ad_counter < selected_formation.Length)
-				this.gameObject.SendMessage (selected_formation[ad_counter]);
-			else
+			if (ad_counter >= selected_formation.Length)
 				ad_counter = 0;
+			this.gameObject.SendMessage (selected_formation[ad_counter]);
 	}
 	
 		public void assign_formation(int id)

@@ -20,7 +20,7 @@ public class remote_more_games : MonoBehaviour {
 
 	void MoreApps(){
 		WWW www = new WWW(serverUrl);
-		StartCoroutine(WaitForRequest(www));
+		StartCoroutine("WaitForRequest", www);
 	}
 	
 	IEnumerator WaitForRequest(WWW www)

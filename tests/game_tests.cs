@@ -61,7 +61,7 @@ public class game_tests
     }
 
     // Answers every request, direct or as the proxy of the fixed hosts, with body, or 404 for null.
-    static int serve(string body)
+    static int serve(string body, int delay_ms = 0)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -74,6 +74,7 @@ public class game_tests
                     NetworkStream stream = client.GetStream();
                     StreamReader reader = new StreamReader(stream);
                     while (reader.ReadLine() != "") { }
+                    Thread.Sleep(delay_ms);
                     string status = body == null ? "404 Not Found" : "200 OK";
                     stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + (body ?? "").Length
                         + "\r\nConnection: close\r\n\r\n" + body));
@@ -252,12 +253,11 @@ public class game_tests
         play();
         take_log();
         ads.start_ad();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
             ads.rotate_ads();
-        ads.rotate_ads();
         List<string> formation = new List<string> { "Facebook: interstitial", "Unity Ads: interstitial", "Facebook: fill ad",
             "Chartboost: interstitial", "Chartboost: home ad" };
-        Assert.Equal(new List<string>(formation) { formation[1] }, take_log());
+        Assert.Equal(new List<string>(formation) { formation[0], formation[1] }, take_log());
 
         for (int i = 0; i < 6; i++)
             ads.debug_rotate_ad();
@@ -347,6 +347,13 @@ public class game_tests
         Host.load_level(1);
         wait_for_requests();
         Assert.Equal("amzn://apps/android?p=remote", links.more_games_link1);
+
+        serve("https://play.google.com/store/apps/developer?id=Stale", 300);
+        Host.load_level(2);
+        serve("https://play.google.com/store/apps/developer?id=Newer");
+        Host.load_level(3);
+        wait_for_requests();
+        Assert.Equal("https://play.google.com/store/apps/developer?id=Newer", links.more_games_link1);
     }
 
     [Theory]

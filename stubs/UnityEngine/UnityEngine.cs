@@ -90,8 +90,13 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void StartCoroutine(IEnumerator routine) { Host.start_coroutine(routine); }
-        // As in Unity, this stops only coroutines started by name; the scripts start none so.
-        public void StopCoroutine(string methodName) { }
+        public void StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Host.start_coroutine((IEnumerator)m.Invoke(this, new object[] { value }), this, methodName);
+        }
+        // As in Unity, this stops only the coroutines of this behaviour started by that name.
+        public void StopCoroutine(string methodName) { Host.stop_coroutines(this, methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -313,7 +318,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new List<GameObject>();
         internal static bool playing;
-        static List<IEnumerator> routines = new List<IEnumerator>();
+        static List<(IEnumerator routine, MonoBehaviour owner, string name)> routines = new List<(IEnumerator, MonoBehaviour, string)>();
 
         public static int coroutines { get { return routines.Count; } }
 
@@ -357,9 +362,9 @@ namespace UnityEngine
                 }
             foreach (Behaviour b in behaviours())
                 call(b, "Update");
-            foreach (IEnumerator routine in routines.ToArray())
-                if (!(routine.Current is WWW www && !www.isDone) && !routine.MoveNext())
-                    routines.Remove(routine);
+            foreach (var r in routines.ToArray())
+                if (!(r.routine.Current is WWW www && !www.isDone) && !r.routine.MoveNext())
+                    routines.Remove(r);
             foreach (Behaviour b in behaviours())
                 call(b, "LateUpdate");
         }
@@ -370,10 +375,15 @@ namespace UnityEngine
                 call(b, "OnLevelWasLoaded", level);
         }
 
-        internal static void start_coroutine(IEnumerator routine)
+        internal static void start_coroutine(IEnumerator routine, MonoBehaviour owner = null, string name = null)
         {
             if (routine.MoveNext())
-                routines.Add(routine);
+                routines.Add((routine, owner, name));
+        }
+
+        internal static void stop_coroutines(MonoBehaviour owner, string name)
+        {
+            routines.RemoveAll(r => r.owner == owner && r.name == name);
         }
 
         static List<Behaviour> behaviours()
