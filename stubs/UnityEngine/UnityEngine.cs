@@ -92,8 +92,7 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) { Host.start_coroutine(routine); }
         public void StartCoroutine(string methodName, object value)
         {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Host.start_coroutine((IEnumerator)m.Invoke(this, new object[] { value }), this, methodName);
+            Host.start_coroutine((IEnumerator)Host.method(this, methodName).Invoke(this, new object[] { value }), this, methodName);
         }
         // As in Unity, this stops only the coroutines of this behaviour started by that name.
         public void StopCoroutine(string methodName) { Host.stop_coroutines(this, methodName); }
@@ -397,9 +396,14 @@ namespace UnityEngine
             return found;
         }
 
+        internal static MethodInfo method(Component c, string name)
+        {
+            return c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+
         internal static bool call(Component c, string name, object value = null)
         {
-            MethodInfo m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo m = method(c, name);
             if (m == null)
                 return false;
             m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
