@@ -14,7 +14,7 @@ public class ads_calling : MonoBehaviour {
 
 
 		int max_formations = 3;
-		GameObject is_double_coins;
+		GameObject reward_caller;
 
 
 		int start_ad_formation_counter  = 0;
@@ -84,7 +84,7 @@ public class ads_calling : MonoBehaviour {
 				this.gameObject.SendMessage (selected_formation[ad_counter]);
 		}
 
-		int debig_rotae_ad =0;
+		int debug_ad_counter =0;
 
 		public bool is_reward_avail()
 		{
@@ -99,9 +99,9 @@ public class ads_calling : MonoBehaviour {
 			return temp;
 		}
 
-		public void show_reward(GameObject temp)
+		public void show_reward(GameObject caller)
 		{
-				is_double_coins = temp;
+				reward_caller = caller;
 				if (CB_script.is_reward_avail ()) {
 						CB_script.show_CB_reward_video ();
 			                        
@@ -113,9 +113,9 @@ public class ads_calling : MonoBehaviour {
 
 		public void ad_the_reward()
 		{
-			if (is_double_coins == null)
+			if (reward_caller == null)
 				return;
-			if (is_double_coins.tag == "double_coins") {               
+			if (reward_caller.tag == "double_coins") {               
 		ingameGUI_script = FindObjectOfType(typeof(InGameGUI)) as InGameGUI;
 
                       
@@ -126,10 +126,10 @@ public class ads_calling : MonoBehaviour {
 		}
 		public void debug_rotate_ad()
 		{
-				this.gameObject.SendMessage (formation_1[debig_rotae_ad]);
-				debig_rotae_ad++;
-				if (debig_rotae_ad >= formation_1.Length)
-						debig_rotae_ad = 0;
+				this.gameObject.SendMessage (formation_1[debug_ad_counter]);
+				debug_ad_counter++;
+				if (debug_ad_counter >= formation_1.Length)
+						debug_ad_counter = 0;
 
 		}
 }
