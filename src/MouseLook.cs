@@ -57,8 +57,6 @@ public class MouseLook : MonoBehaviour
     private bool once;
     private void Start()
     {
-        var name_level = GameObject.FindGameObjectWithTag("env") != null;
-
         // Capture the inspector Y range before it is overwritten below, so the drag target is
         // limited by that wider range while the applied pitch is held to ±40.
         x_min_limit = minimumX;
@@ -74,7 +72,6 @@ public class MouseLook : MonoBehaviour
     }
     private void LateUpdate()
     {
-        var flag = is_flag_ignore_limit;
         // Outside mode 0 the target clamp below is skipped too.
         if (gui_script.Mode != 0)
         {
