@@ -70,8 +70,8 @@ public class game_starter : MonoBehaviour {
             {
                 GameObject spawned_env =
                 Instantiate(env_array[level_no], env_array_pos[level_no].position, env_array_pos[level_no].rotation) as GameObject;
-                array_start_pos kk = spawned_env.transform.GetComponent<array_start_pos>();
-                if (kk.is_static)
+                array_start_pos start_pos = spawned_env.transform.GetComponent<array_start_pos>();
+                if (start_pos.is_static)
                 {
                     player.GetComponent<bird_movement_1>().enabled = false;
                     player.GetComponent<heli_static_movement>().enabled = true;
@@ -87,23 +87,23 @@ public class game_starter : MonoBehaviour {
                 int spawn_position = 0;
                 // Enemies fill spawn slots round-robin from a random first slot. With 4 slots and
                 // a start of 2, they take slots 2, 3, 0, 1, 2.
-                spawn_position = Random.Range(0, kk.array_enemy_pos.Length);
-                foreach (int num in kk.level_elements)
+                spawn_position = Random.Range(0, start_pos.array_enemy_pos.Length);
+                foreach (int num in start_pos.level_elements)
                 {
                     // Out-of-range entries are skipped without advancing the slot, so the next
                     // valid enemy takes that slot.
                     if (num >= 0 && num < prefabs_enemy_objs.Length)
                     {
-                        GameObject goo = Instantiate(prefabs_enemy_objs[num], kk.array_enemy_pos[spawn_position].position, Quaternion.identity) as GameObject;
+                        GameObject enemy = Instantiate(prefabs_enemy_objs[num], start_pos.array_enemy_pos[spawn_position].position, Quaternion.identity) as GameObject;
                         // Only prefab 0 is told which slot it spawned at.
                         if (num == 0)
                         {
-                            goo.SendMessage("my_spawn_id", spawn_position);
+                            enemy.SendMessage("my_spawn_id", spawn_position);
                         }
 
                         spawn_position++;
 
-                        if (spawn_position >= kk.array_enemy_pos.Length)
+                        if (spawn_position >= start_pos.array_enemy_pos.Length)
                         {
                             spawn_position = 0;
                         }
