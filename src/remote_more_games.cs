@@ -46,8 +46,7 @@ public class remote_more_games : MonoBehaviour {
 		{
 				account_string = "http://adsmanager.example/";
 				int link = Random.Range (1, 6);
-				string server_string = account_string + link.ToString () + ".html";
-				serverUrl = server_string;
+				serverUrl = account_string + link.ToString () + ".html";
 				StopCoroutine ("WaitForRequest");
 				MoreApps ();
 		}
