@@ -68,6 +68,16 @@ public static class example
         return env;
     }
 
+    // Runs frames until the pending web requests have been answered, for five seconds at most.
+    public static void wait_for_requests()
+    {
+        for (int i = 0; i < 500 && Host.coroutines > 0; i++)
+        {
+            Host.frame(1f / 60f);
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
     static void Main(string[] args)
     {
         Application.platform = RuntimePlatform.Android;
@@ -91,11 +101,7 @@ public static class example
         for (int i = 0; i < 30; i++)
             Host.frame(1f / 60f);
         Input.touches = new Touch[0];
-        for (int i = 0; i < 300 && Host.coroutines > 0; i++)
-        {
-            Host.frame(1f / 60f);
-            System.Threading.Thread.Sleep(10);
-        }
+        wait_for_requests();
         Debug.Log("after the drag the player looks " + starter.player.transform.localRotation);
         Debug.Log("more games link " + links.more_games_link1);
     }

@@ -86,15 +86,6 @@ public class game_tests
         return port;
     }
 
-    static void wait_for_requests()
-    {
-        for (int i = 0; i < 500 && Host.coroutines > 0; i++)
-        {
-            Host.frame(0.02f);
-            Thread.Sleep(10);
-        }
-    }
-
     static void tagged_receiver(string tag)
     {
         GameObject go = new GameObject();
@@ -340,19 +331,19 @@ public class game_tests
     {
         serve(" https://play.google.com/store/apps/developer?id=Remote\n");
         play();
-        wait_for_requests();
+        example.wait_for_requests();
         Assert.Equal("https://play.google.com/store/apps/developer?id=Remote", links.more_games_link1);
 
         serve("amzn://apps/android?p=remote");
         Host.load_level(1);
-        wait_for_requests();
+        example.wait_for_requests();
         Assert.Equal("amzn://apps/android?p=remote", links.more_games_link1);
 
         serve("https://play.google.com/store/apps/developer?id=Stale", 300);
         Host.load_level(2);
         serve("https://play.google.com/store/apps/developer?id=Newer");
         Host.load_level(3);
-        wait_for_requests();
+        example.wait_for_requests();
         Assert.Equal("https://play.google.com/store/apps/developer?id=Newer", links.more_games_link1);
     }
 
@@ -365,7 +356,7 @@ public class game_tests
         serve(body);
         play();
         string before = links.more_games_link1;
-        wait_for_requests();
+        example.wait_for_requests();
         Assert.Equal(before, links.more_games_link1);
     }
 
@@ -380,7 +371,7 @@ public class game_tests
         for (int i = 0; i < 5; i++)
             super.clicked();
         Assert.True(super.submit_btn.activeSelf);
-        wait_for_requests();
+        example.wait_for_requests();
         take_log();
         super.input_string_holder.text = "letmein";
         super.submit();
@@ -409,13 +400,13 @@ public class game_tests
             super.clicked();
         Assert.False(super.submit_btn.activeSelf);
         super.clicked();
-        wait_for_requests();
+        example.wait_for_requests();
         super.submit();
         Assert.False(read_date.dev_release);
 
         super.serverUrl = "http://127.0.0.1:" + serve("letmein") + "/prouser.html";
         super.clicked();
-        wait_for_requests();
+        example.wait_for_requests();
         super.input_string_holder.text = "letme";
         super.submit();
         Assert.False(read_date.dev_release);
